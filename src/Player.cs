@@ -17,12 +17,16 @@ public class Player : MonoBehaviour {
 
 	public void Initialize()
 	{
+		enabled = true;
 		flashLight.Initialize ();
 	}
 
 	public void Deactivate()
 	{
 		flashLight.StopAllCoroutines ();
+		enabled = false;
+		direction = Vector2.zero;
+		rigidbody2D.velocity = direction;
 	}
 	
 	// Update is called once per frame

@@ -171,7 +171,11 @@ public class JobTests {
 	[Fact]
 	public void AtomWinsAndRestarts () {
 		Load ();
-		Hold (2.7f, RightArrow);
+		Hold (2.2f, RightArrow);
+		Light ().BatteryLife = 0;
+		Hold (0.5f, RightArrow);
+		Assert.False (Shown ("youWin"));
+		Hold (3.4f, RightArrow);
 		Assert.True (Shown ("youWin"));
 		Hold (1.2f);
 		Assert.False (Shown ("youWin"));

@@ -1,5 +1,4 @@
-// A stand-in for the Unity engine, not the engine: what src/ and the start call, and a frame loop
-// (Engine). It draws nothing, and its physics is plain: velocity, and circles that only trigger.
+// A stand-in for the Unity engine, not the engine: what src/ and the start call, and a frame loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,7 +48,6 @@ public class Component {
 }
 
 public class Transform : Component, IEnumerable {
-	// Set before the position.
 	public Transform parent;
 	Vector3 localPosition;
 	public Transform lookingAt;
@@ -64,8 +62,8 @@ public class Transform : Component, IEnumerable {
 }
 
 public class MonoBehaviour : Component {
+	public bool enabled = true;
 	internal bool awoke, started;
-	// Each coroutine, with the frame it goes on at.
 	Dictionary<IEnumerator, int> running = new ();
 
 	public void StartCoroutine (IEnumerator routine) {
@@ -92,6 +90,7 @@ public class MonoBehaviour : Component {
 public struct Vector2 {
 	public float x, y;
 	public Vector2 (float x, float y) { this.x = x; this.y = y; }
+	public static Vector2 zero => new ();
 	public static Vector2 operator * (Vector2 v, float f) => new Vector2 (v.x * f, v.y * f);
 	public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y);
 }
@@ -163,7 +162,6 @@ public class AudioSource : Component {
 	public void PlayOneShot (AudioClip clip) => Console.WriteLine ("sound: " + clip.name);
 }
 
-// Orthographic: orthographicSize maps to half of pixelRect's height.
 public class Camera : Component {
 	public float orthographicSize;
 	public Rect pixelRect;
@@ -199,7 +197,6 @@ public static class Input {
 	static HashSet<KeyCode> held = new (), down = held;
 	static float horizontal, vertical, ease = 3 * Time.deltaTime;
 
-	// The axes ease toward the keys at 3 a second.
 	internal static void Step () {
 		down = Engine.keys.Except (held).ToHashSet ();
 		held = Engine.keys.ToHashSet ();
@@ -286,12 +283,12 @@ public static class Engine {
 	static List<T> Active<T> () => objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<T> ()).ToList ();
 
 	static void Send (GameObject o, string message, object argument = null) {
-		foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour> ().ToList ())
+		foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour> ())
 			Send (b, message, argument);
 	}
 
 	static void Broadcast (string message) {
-		foreach (MonoBehaviour b in Active<MonoBehaviour> ())
+		foreach (MonoBehaviour b in Active<MonoBehaviour> ().Where (b => b.enabled))
 			Send (b, message);
 	}
 
