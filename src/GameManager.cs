@@ -45,11 +45,11 @@ public class GameManager : MonoBehaviour {
 		player.transform.position = initialPos;
 
 		//enable all items
-		foreach(Transform payload in items)
+		foreach(Transform item in items)
 		{
 			// Collected pickups only deactivate themselves, so restarting brings every child of
 			// items back.
-			payload.gameObject.SetActive(true);
+			item.gameObject.SetActive(true);
 		}
 
 		player.Initialize ();
